@@ -57,15 +57,15 @@ public class SoundManager : MonoBehaviour {
 			// The next voice starts only after the current clip's full length has elapsed, so
 			// voices never overlap.
 			if(m_SoundDelta > m_RandomClip[m_SoundIterator].length) {
-				// Each voice plays half volume at a random spot within 3 units on the ground plane
-				// around this object.
-				Play(m_RandomClip[m_SoundIterator], transform.position + new Vector3(Random.Range(-3.0f, 3.0f), 0.0f, Random.Range(-3.0f, 3.0f)), 0.5f);
 				int prevIt = m_SoundIterator;
 				// Rerolls until a different index comes up, so the same clip never plays twice in
 				// a row; this needs at least two clips or it loops forever.
 				while(prevIt == m_SoundIterator) {
 					m_SoundIterator = Random.Range(0, m_RandomClip.Length);
 				}
+				// Each voice plays half volume at a random spot within 3 units on the ground plane
+				// around this object.
+				Play(m_RandomClip[m_SoundIterator], transform.position + new Vector3(Random.Range(-3.0f, 3.0f), 0.0f, Random.Range(-3.0f, 3.0f)), 0.5f);
 				m_SoundDelta = 0.0f;
 			}
 
