@@ -22,6 +22,7 @@ public static class Station
 	// The trigger a_Name + "Trigger" at a_Z, for a_Target or else a new object a_Name beside it.
 	private static GameObject AddTrigger(string a_Name, TriggerType a_Type, float a_Z, GameObject a_Target = null) {
 		GameObject gameObject = Make(a_Name + "Trigger", a_Z, "EventTrigger");
+		gameObject.layer = LayerMask.NameToLayer("EventTriggerLayer");
 		gameObject.AddComponent<SphereCollider>();
 		EventTrigger trigger = gameObject.AddComponent<EventTrigger>();
 		trigger.m_EventTriggerType = a_Type;

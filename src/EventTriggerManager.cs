@@ -66,9 +66,9 @@ public class EventTriggerManager : MonoBehaviour
 				{
 					UnityEngine.Ray ray = m_Player.GetRay();
 					UnityEngine.RaycastHit hit;
-					// Only a hit on this trigger's own sphere counts, so a nearer trigger or wall
+					// Only a hit on this trigger's own sphere counts, so a nearer trigger
 					// blocks it.
-					if(UnityEngine.Physics.SphereCast(ray, trigger.m_Range - trigger.m_SphereCollider.radius, out hit, UnityEngine.LayerMask.NameToLayer("EventTriggerLayer")))
+					if(UnityEngine.Physics.SphereCast(ray, trigger.m_Range - trigger.m_SphereCollider.radius, out hit, trigger.m_Range, 1 << UnityEngine.LayerMask.NameToLayer("EventTriggerLayer")))
 					{
 						if(hit.collider == trigger.m_SphereCollider)
 						{

@@ -33,6 +33,12 @@ public class StationTests
 		// From z 15 the lamp's trigger at 10 is in a range of 6, but the speaker's sphere at 20 is met first.
 		Assert.DoesNotContain("Lamp active on", Run("set LampTrigger m_Range 6\n0 0 15 0 0 -1 1"));
 		Assert.Contains("Lamp active on", Run("set LampTrigger m_Range 6\n0 0 5 0 0 1 1"));
+		// A collider off the trigger layer does not block it.
+		Station.Build();
+		new GameObject("Pillar", "Untagged").AddComponent<SphereCollider>().transform.position = new Vector3(0.0f, 0.0f, 9.0f);
+		GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(0.0f, 0.0f, 8.0f);
+		Host.Step(0.1f);
+		Assert.True(GameObject.Find("Lamp").GetComponent<Light>().enabled);
 	}
 
 	[Fact]

@@ -112,6 +112,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		public string tag;
+		public int layer;
 		public Transform transform;
 		public bool activeSelf = true;
 		private List<Component> m_Components = new List<Component>();
@@ -224,12 +225,13 @@ namespace UnityEngine
 		// Nothing moves by physics here.
 		public static void IgnoreCollision(Collider a_A, Collider a_B) {}
 
-		// The hit: the active SphereCollider, not holding the origin, whose sphere grown by a_Radius the
-		// ray enters first within a_Distance (an entry behind the origin counts while the ray is inside).
-		public static bool SphereCast(Ray a_Ray, float a_Radius, out RaycastHit a_Hit, float a_Distance) {
+		// The hit: the active SphereCollider on a_LayerMask's layers, not holding the origin, whose sphere
+		// grown by a_Radius the ray enters first within a_Distance (an entry behind the origin counts while
+		// the ray is inside).
+		public static bool SphereCast(Ray a_Ray, float a_Radius, out RaycastHit a_Hit, float a_Distance, int a_LayerMask = -1) {
 			a_Hit = new RaycastHit();
 			float first = float.MaxValue;
-			foreach(SphereCollider sphere in Host.s_Objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<SphereCollider>())) {
+			foreach(SphereCollider sphere in Host.s_Objects.Where(o => o.activeSelf && (a_LayerMask >> o.layer & 1) != 0).SelectMany(o => o.GetComponents<SphereCollider>())) {
 				Vector3 toCenter = sphere.transform.position - a_Ray.origin;
 				float along = Vector3.Dot(toCenter, a_Ray.direction);
 				float half = (float)Math.Sqrt(along * along - Vector3.Dot(toCenter, toCenter) + (sphere.radius + a_Radius) * (sphere.radius + a_Radius));
