@@ -15,7 +15,7 @@ public class SubtitleManager : MonoBehaviour {
 		if(a_Duration < 0.0f) {
 			// Default display time is one second per ten characters, e.g. a 20-character line
 			// shows for 2 seconds.
-			a_Duration = ((float)a_Text.Length / 10.0f);
+			a_Duration = a_Text.Length / 10.0f;
 		}
 
 		if(a_WaitSeconds > 0.0f) {
