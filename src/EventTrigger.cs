@@ -117,8 +117,6 @@ public class EventTrigger : MonoBehaviour
 
 	void OnDrawGizmosSelected()
 	{
-		UnityEngine.Vector3 position = gameObject.transform.position;
-
-		UnityEngine.Gizmos.DrawWireSphere(position, m_Range);
+		UnityEngine.Gizmos.DrawWireSphere(gameObject.transform.position, m_Range);
 	}
 }

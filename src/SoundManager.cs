@@ -30,9 +30,7 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public AudioClip Load(string a_ClipName, float a_Volume = 1.0f) {
-		AudioClip clip = (AudioClip)Resources.Load("Sounds/" + a_ClipName, typeof(AudioClip));
-
-		return clip;
+		return (AudioClip)Resources.Load("Sounds/" + a_ClipName, typeof(AudioClip));
 	}
 
 	public void Start() {
